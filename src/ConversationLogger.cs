@@ -51,8 +51,8 @@ public class ConversationLogger : MonoBehaviour
     }
 	
     public Text AddText(SpeechOwner owner, string text) {
-        // ME uses the "their" template and THEM uses the "our" template.
-        GameObject textPrefab = (owner == SpeechOwner.ME) ? theirTextPrefab : ourTextPrefab;
+        // Theirs uses the "their" template and Ours uses the "our" template.
+        GameObject textPrefab = (owner == SpeechOwner.Theirs) ? theirTextPrefab : ourTextPrefab;
         textPrefab = Instantiate(textPrefab, textParent, true);
         textPrefab.transform.position = currentLocalPosition;
 
@@ -75,7 +75,4 @@ public class ConversationLogger : MonoBehaviour
 
         return textComp;
     }
-}
-public enum SpeechOwner {
-    ME, THEM
 }

@@ -167,16 +167,3 @@ public class FeedHandler : MonoBehaviour
         stuffedCrossImage.enabled = MoguStats.Instance.IsStuffed();
     }
 }
-/// <summary>
-/// The enum names are PlayerPrefs key prefixes, e.g. "BananaAmount". Renaming a member loses its
-/// saved stock.
-/// </summary>
-public enum Fruit {
-    Strawberry,
-    Banana,
-    Pineapple,
-    Papaya,
-    Watermelon,
-    Carambola,
-    Pear
-}
