@@ -76,6 +76,7 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string t) => tag == t;
+        public SceneManagement.Scene scene => transform.root.gameObject.keptOnLoad ? new SceneManagement.Scene { buildIndex = -1 } : Engine.activeScene;
 
         public void SetActive(bool value)
         {

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
+
+static class Play
+{
+    /// <summary>Starts the game at a scene, past what its first frame showed.</summary>
+    public static Game Scene(int index)
+    {
+        var game = new Game(index);
+        game.Changes();
+        return game;
+    }
+
+    /// <summary>Runs the commands in order and returns everything the screen showed.</summary>
+    public static List<string> Do(this Game game, params string[] commands) => commands.SelectMany(game.Run).ToList();
+}

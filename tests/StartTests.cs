@@ -1,0 +1,54 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void TypingStartAtTheSplashColoursEachLetterThenOpensTheMenu()
+    {
+        var game = Play.Scene(0);
+
+        var wrong = game.Run("type x");
+        Assert.DoesNotContain(wrong, l => l.StartsWith("text Welcome Text"));
+
+        var seen = game.Run("type start");
+        Assert.Contains("text Welcome Text: Welcome!\\ntype <color=#FFCC00FF>st</color><color=#FFFFFFFF>art</color> to begin", seen);
+        Assert.Equal("scene 1", seen.Last(l => l.StartsWith("scene")));
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void TappingThePetInTheIntroAngersItPlaysTheCryThenOpensTheMenu()
+    {
+        var game = Play.Scene(10);
+
+        Assert.Contains("anim Eyes: Eyes Angry", game.Run("tap Mogu"));
+        var seen = game.Run("wait 2");
+
+        Assert.Contains("sound Intro: Mogu Cry", seen);
+        Assert.Contains("scene 1", seen);
+    }
+
+    [Fact]
+    public void OnScreenKeyboardShiftsPagesShowsThePopupAndTaps()
+    {
+        var game = Play.Scene(0);
+
+        var shifted = game.Do("tap Key Shift", "type start");
+        Assert.Contains("text Label a: A", shifted);
+        Assert.Contains("image Key Shift: shift on", shifted);
+        Assert.DoesNotContain(shifted, l => l.StartsWith("text Welcome Text"));
+        Assert.Equal(5, shifted.Count(l => l == "sound Key Sound: Key Tap"));
+
+        var symbols = game.Run("tap Key $123");
+        Assert.Contains("text Key $123 Label: abc", symbols);
+        Assert.Contains(symbols, l => l.StartsWith("hidden Alphabet"));
+        Assert.Contains("refused Key a", game.Run("type a"));
+
+        Assert.Contains("text Key Popup: 7", game.Run("down Key 7"));
+        var released = game.Run("up");
+        Assert.Contains("hidden Key Popup", released);
+        Assert.Contains("sound Key Sound: Key Tap", released);
+    }
+}
