@@ -20,9 +20,11 @@ public class Game
     int soundsSeen, exceptionsSeen;
     GameObject pressed;
 
-    public Game(int scene = 0)
+    /// <summary>Starts a scene; saved, when given, writes what an earlier session left in PlayerPrefs.</summary>
+    public Game(int scene = 0, Action saved = null)
     {
         Engine.Reset();
+        saved?.Invoke();
         Build.Forget();
         Scenes.Register();
         SceneManager.activeSceneChanged += (previous, next) => changes.Add("scene " + next.buildIndex);
@@ -132,6 +134,7 @@ public class Game
             now[(go, "")] = "";
             if (go.GetComponent<Text>() is Text text && text.enabled) now[(go, "text")] = text.text.Replace("\n", "\\n");
             if (go.GetComponent<Image>() is Image image && (image.sprite != null || !image.enabled)) now[(go, "image")] = image.enabled ? image.sprite.name : "off";
+            if (go.GetComponent<CanvasGroup>() is CanvasGroup group) now[(go, "alpha")] = group.alpha.ToString("0.0", CultureInfo.InvariantCulture);
             if (go.GetComponent<Animator>() is Animator animator && animator.state != null) now[(go, "anim")] = animator.state + "|" + animator.plays;
         }
         return now;

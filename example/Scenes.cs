@@ -14,7 +14,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene(0, Splash);
-        Engine.AddScene(1, Common);
+        Engine.AddScene(1, Menu);
         Engine.AddScene(10, Intro);
     }
 

@@ -4,9 +4,9 @@ using System.Linq;
 static class Play
 {
     /// <summary>Starts the game at a scene, past what its first frame showed.</summary>
-    public static Game Scene(int index)
+    public static Game Scene(int index, System.Action saved = null)
     {
-        var game = new Game(index);
+        var game = new Game(index, saved);
         game.Changes();
         return game;
     }
