@@ -84,6 +84,7 @@ public class Game
                 int cut = arg.LastIndexOf(' ');
                 Slider slider = Find(arg.Substring(0, Math.Max(0, cut)))?.GetComponent<Slider>();
                 if (slider == null) changes.Add("no slider " + arg);
+                else if (!slider.gameObject.activeInHierarchy) changes.Add("refused " + slider.name);
                 else Engine.Guard(() => slider.value = float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture));
                 break;
             case "key":

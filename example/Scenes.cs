@@ -15,6 +15,8 @@ public static partial class Scenes
     {
         Engine.AddScene(0, Splash);
         Engine.AddScene(1, Menu);
+        Engine.AddScene(2, Customisation);
+        Engine.AddScene(3, Map);
         Engine.AddScene(10, Intro);
     }
 

@@ -151,20 +151,20 @@ public class MenuTests
         var game = Menu();
 
         var pressed = game.Run("tap Customise");
-        Assert.Contains("shown Loading Panel", pressed);
+        Assert.True(pressed.Shows("Loading Panel"));
         Assert.Contains("sound SFX Player: Button Press", pressed);
         var loaded = game.Run("wait 0.2");
         Assert.Contains("scene 2", loaded);
-        Assert.Contains("hidden Loading Panel", loaded);
+        Assert.True(loaded.Hides("Loading Panel"));
 
         game = Menu();
         Assert.Contains("scene 3", game.Do("tap Map", "wait 0.2"));
 
         game = Menu();
-        Assert.Contains(game.Run("key Escape"), l => l.StartsWith("shown Back Panel"));
+        Assert.True(game.Run("key Escape").Shows("Back Panel"));
         Assert.Equal(0, Time.timeScale);
         Assert.DoesNotContain("anim Face: Face Blink", game.Run("wait 5"));
-        Assert.Contains(game.Run("tap No"), l => l.StartsWith("hidden Back Panel"));
+        Assert.True(game.Run("tap No").Hides("Back Panel"));
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("anim Face: Face Blink", game.Run("wait 3"));
         game.Do("key Escape", "tap Yes");

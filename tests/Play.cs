@@ -13,4 +13,8 @@ static class Play
 
     /// <summary>Runs the commands in order and returns everything the screen showed.</summary>
     public static List<string> Do(this Game game, params string[] commands) => commands.SelectMany(game.Run).ToList();
+
+    /// <summary>Whether the lines tell that the named object was shown (or hidden).</summary>
+    public static bool Shows(this List<string> lines, string name) => lines.Any(l => l.StartsWith("shown ") && l.Substring(6).Split(", ").Contains(name));
+    public static bool Hides(this List<string> lines, string name) => lines.Any(l => l.StartsWith("hidden ") && l.Substring(7).Split(", ").Contains(name));
 }

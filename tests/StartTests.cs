@@ -43,12 +43,12 @@ public class StartTests
 
         var symbols = game.Run("tap Key $123");
         Assert.Contains("text Key $123 Label: abc", symbols);
-        Assert.Contains(symbols, l => l.StartsWith("hidden Alphabet"));
+        Assert.True(symbols.Hides("Alphabet"));
         Assert.Contains("refused Key a", game.Run("type a"));
 
         Assert.Contains("text Key Popup: 7", game.Run("down Key 7"));
         var released = game.Run("up");
-        Assert.Contains("hidden Key Popup", released);
+        Assert.True(released.Hides("Key Popup"));
         Assert.Contains("sound Key Sound: Key Tap", released);
     }
 }
