@@ -17,6 +17,7 @@ public static partial class Scenes
         Engine.AddScene(1, Menu);
         Engine.AddScene(2, Customisation);
         Engine.AddScene(3, Map);
+        Engine.AddScene(4, Fishing);
         Engine.AddScene(10, Intro);
     }
 
@@ -29,9 +30,9 @@ public static partial class Scenes
         Build.Add<MoguStats>(Build.Go("Mogu Stats"), new
         {
             hungerStates = States(("Starving", 20), ("Hungry", 50), ("Peckish", 80), ("Full", 100)),
-            maxHungerValue = 100,
+            hungerValue = 50, maxHungerValue = 100,
             happinessStates = States(("Sad", 0), ("Okay", 40), ("Happy", 60), ("Joyful", 80)),
-            maxHappinessValue = 100,
+            happinessValue = 50, maxHappinessValue = 100,
         });
         Build.Add<HighScoresManager>(Build.Go("High Scores"), new
         {
