@@ -327,7 +327,7 @@ public class HarvestManager : MonoBehaviour
         int currentTotalHarvest = PlayerPrefs.GetInt("totalHarvest", 0);
         // The medal sprite is set only when the image is shown; medals is indexed by the value
         // harvestMedalObtained returns.
-        medalImage.enabled = currentTotalHarvest >= HighScoresManager.Instance.minimumFishingScore();
+        medalImage.enabled = currentTotalHarvest >= HighScoresManager.Instance.harvestBronzeMedalNeeded;
         int medalObtained = HighScoresManager.Instance.harvestMedalObtained(currentTotalHarvest);
         medalFeedback.text = HighScoresManager.Instance.GetHarvestMedalFeedbackText(medalObtained);
         if (medalImage.enabled)

@@ -103,17 +103,17 @@ public class HighScoresManager : MonoBehaviour
 
     public int harvestMedalObtained(int score)
     {
-        // Strict comparison: with a silver threshold of 20, a score of 20 earns bronze at most and
-        // 21 earns silver.
-        if (score > (harvestGoldMedalNeeded))
+        // A score equal to a threshold earns that medal: with a silver threshold of 20, a score of
+        // 20 earns silver.
+        if (score >= (harvestGoldMedalNeeded))
         {
             return (2);
         }
-        else if (score > (harvestSilverMedalNeeded))
+        else if (score >= (harvestSilverMedalNeeded))
         {
             return (1);
         }
-        else if (score > (harvestBronzeMedalNeeded))
+        else if (score >= (harvestBronzeMedalNeeded))
         {
             return (0);
         }
@@ -151,17 +151,16 @@ public class HighScoresManager : MonoBehaviour
 
     public int WPMMedalObtained(int score)
     {
-        // Same strict, top-down order as harvest; a score equal to a threshold does not earn that
-        // medal.
-        if (score > (WPMGoldMedalNeeded))
+        // Same top-down order as harvest; a score equal to a threshold earns that medal.
+        if (score >= (WPMGoldMedalNeeded))
         {
             return (2);
         }
-        else if (score > (WPMSilverMedalNeeded))
+        else if (score >= (WPMSilverMedalNeeded))
         {
             return (1);
         }
-        else if (score > (WPMBronzeMedalNeeded))
+        else if (score >= (WPMBronzeMedalNeeded))
         {
             return (0);
         }
@@ -174,8 +173,7 @@ public class HighScoresManager : MonoBehaviour
     {
         if (index == -1)
         {
-            // This shows the threshold itself, but a medal needs a score above it, so one more WPM
-            // is needed.
+            // This shows the threshold itself, which is the score that earns the medal.
             return ("Get " + (WPMBronzeMedalNeeded).ToString() + " WPM to earn a bronze medal!");
         }
 
