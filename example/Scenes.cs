@@ -18,6 +18,7 @@ public static partial class Scenes
         Engine.AddScene(2, Customisation);
         Engine.AddScene(3, Map);
         Engine.AddScene(4, Fishing);
+        Engine.AddScene(5, Harvesting);
         Engine.AddScene(10, Intro);
     }
 
