@@ -45,18 +45,18 @@ public class Game
     /// <summary>Runs one command, then a frame, and returns what changed on the screen.</summary>
     public List<string> Run(string command)
     {
-        string[] words = command.Trim().Split(' ', 2);
+        string[] words = command.TrimStart().TrimEnd('\r', '\n').Split(' ', 2);
         string arg = words.Length > 1 ? words[1] : "";
         switch (words[0])
         {
             case "tap": Tap(Find(arg)); break;
             case "type":
-                foreach (char c in arg)
+                for (int i = 0; i < arg.Length; i++)
                 {
-                    Tap(Key(c));
-                    Frame();
+                    Tap(Key(arg[i]));
+                    if (i < arg.Length - 1) Frame();
                 }
-                return Changes();
+                break;
             case "down":
                 pressed = Find(arg);
                 if (pressed == null) break;

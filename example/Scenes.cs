@@ -19,6 +19,7 @@ public static partial class Scenes
         Engine.AddScene(3, Map);
         Engine.AddScene(4, Fishing);
         Engine.AddScene(5, Harvesting);
+        Engine.AddScene(8, Copying);
         Engine.AddScene(10, Intro);
     }
 
