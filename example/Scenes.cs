@@ -19,8 +19,10 @@ public static partial class Scenes
         Engine.AddScene(3, Map);
         Engine.AddScene(4, Fishing);
         Engine.AddScene(5, Harvesting);
+        Engine.AddScene(6, Learning);
         Engine.AddScene(8, Copying);
         Engine.AddScene(10, Intro);
+        Engine.AddScene(11, Chat);
     }
 
     static void Common()

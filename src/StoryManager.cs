@@ -79,6 +79,7 @@ public class StoryManager : MonoBehaviour
         Debug.Log("Already on reply path, only check through those");
 
         //Check through all possible replies
+        string firstMatch = null;
         for (int i = 0; i < listOfIndexForPossibleReplies.Count; i++) 
         {
             // The entry at position i is the index into possibleReplies and
@@ -90,8 +91,12 @@ public class StoryManager : MonoBehaviour
                 // now holds the following candidate.
                 listOfIndexForPossibleReplies.RemoveAt(i--); //Remove with i--
             }
+            else if (firstMatch == null)
+            {
+                firstMatch = inputToReturn;
+            }
         }
-        return "Meh";
+        return firstMatch;
     }
 
     /// <summary>

@@ -117,7 +117,8 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha = 1;
+        float opacity = 1;
+        public float alpha { get => opacity; set => opacity = Mathf.Clamp01(value); }
         public bool blocksRaycasts = true;
     }
 }

@@ -1,0 +1,90 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ConversationTests
+{
+    static string Input(string typed, string rest) => "text Input Text: > <color=#ffffffff>" + typed + "</color><color=#c0c0c0ff>" + rest + "</color>";
+
+    [Fact]
+    public void TheStoryKeyboardTakesOnlyTheNextLetterOfTheReply()
+    {
+        var game = Play.Scene(6);
+
+        Assert.DoesNotContain(game.Run("type x"), l => l.StartsWith("text Input Text"));
+        var typed = game.Run("type hi");
+        Assert.Contains(Input("H", "i, I'm ready."), typed);
+        Assert.Contains(Input("Hi, ", "I'm ready."), typed);
+        Assert.Contains(Input("Hi, I'", "m ready."), game.Run("type i"));
+        Assert.Contains(Input("Hi, ", "I'm ready."), game.Run("tap Backspace"));
+        game.Do("type imready", "tap Key Symbols");
+        Assert.Contains(Input("Hi, I'm ready.", ""), game.Run("type ."));
+
+        var sent = game.Run("tap Send");
+        Assert.True(sent.Shows("Our Text(Clone)"));
+        Assert.Contains("text Our Text(Clone): Hi, I'm ready.", sent);
+        Assert.Contains(Input("", "Hi, I'm ready."), sent);
+
+        var keyboard = game.Find("Story Keyboard").transform;
+        var input = game.Find("Input Text").GetComponent<CanvasGroup>();
+        game.Do("tap Handle", "wait 1");
+        Assert.Equal(-600f, keyboard.position.y);
+        Assert.Equal(0f, input.alpha);
+        game.Do("tap Handle", "wait 1");
+        Assert.Equal(0f, keyboard.position.y);
+        Assert.Equal(1f, input.alpha);
+    }
+
+    [Fact]
+    public void TheStoryManagerFollowsTheRepliesThatStillMatch()
+    {
+        Play.Scene(6);
+        var story = StoryManager.Instance;
+
+        Assert.Equal("H", story.CheckInput("h"));
+        Assert.Equal("i, ", story.CheckInput("i"));
+        Assert.Null(story.CheckInput("e"));
+
+        Play.Scene(6);
+        story = StoryManager.Instance;
+        Assert.Equal(new[] { "H", "e", "l", "l", "o!" }, new[] { "h", "e", "l", "l", "o" }.Select(story.CheckInput));
+        Assert.Null(story.CheckInput("i"));
+    }
+
+    [Fact]
+    public void TheChatAsksAgeGenderAndCameraThenTypesTheAnswer()
+    {
+        var game = Play.Scene(11);
+
+        Assert.Contains("refused Key 2", game.Run("type 2"));
+        game.Run("wait 1");
+        Assert.Equal("<color=#c0c0c0ff>> ...</color>", game.Find("Answer Text").GetComponent<Text>().text);
+        game.Do("tap Backspace", "type 2501");
+        Assert.Equal("<color=#c0c0c0ff>> </color><color=#ffffffff>250</color>", game.Find("Answer Text").GetComponent<Text>().text);
+        game.Do("tap Backspace");
+
+        var age = game.Do("tap Enter", "wait 3");
+        Assert.Contains("text Age Question: How old are you?\\n<color=#ff0000ff>25</color>", age);
+        var said = age.Where(l => l.StartsWith("text Their Text(Clone): ")).Select(l => l.Substring(24)).ToList();
+        Assert.Equal(new[] { "I see...", "<color=#ff0000ff>25</color> already? A grown-up!", "Grown-ups type fast.", "Anyways..", "What about your gender?" }, said);
+        Assert.True(age.Shows("Gender Symbols"));
+        Assert.False(game.Find("Chat Keyboard").GetComponent<CanvasGroup>().blocksRaycasts);
+        Assert.Equal(-600f, game.Find("Chat Keyboard").transform.position.y);
+
+        var male = game.Run("tap Male");
+        Assert.Contains("text Our Text(Clone): I'm MALE.", male);
+        Assert.Contains("text Their Text(Clone): Are you sure?", male);
+        Assert.Contains("text Our Text(Clone): I'm FEMALE", game.Run("tap Female"));
+        var confirmed = game.Do("tap Female", "wait 3");
+        Assert.Contains("text Our Text(Clone): Yes.", confirmed);
+        Assert.Contains("text Their Text(Clone): Nice to meet you, madam.", confirmed);
+        Assert.Contains("text Their Text(Clone): Can I use your camera? winkwink", confirmed);
+
+        var camera = game.Do("tap Deny", "wait 3");
+        Assert.Contains("text Our Text(Clone): You can't.", camera);
+        Assert.Contains("text Their Text(Clone): Fine, madam, no pictures.", camera);
+        Assert.Contains("text Their Text(Clone): Are you ready?", camera);
+        Assert.Contains("text Answer Text: <color=#c0c0c0ff>> </color><color=#ffffffff>Yes</color><color=#c0c0c0ff></color>", game.Run("type xyz"));
+    }
+}
