@@ -51,4 +51,20 @@ public class StartTests
         Assert.True(released.Hides("Key Popup"));
         Assert.Contains("sound Key Sound: Key Tap", released);
     }
+
+    [Fact]
+    public void EachSceneSetsItsMusicWithoutRestartingTheSameClipAndChimesOnEveryChange()
+    {
+        var game = Play.Scene(0);
+
+        var menu = game.Run("type start");
+        Assert.Contains("sound BGM Player: Menu Theme", menu);
+        Assert.Contains("sound Sound Clips Player: Scene Change", menu);
+        var map = game.Do("tap Map", "wait 0.2");
+        Assert.Contains("scene 3", map);
+        Assert.Contains("sound Sound Clips Player: Scene Change", map);
+        Assert.DoesNotContain(map, l => l.StartsWith("sound BGM Player"));
+        var field = game.Do("tap Next Place", "tap Explore Harvest Field", "wait 0.2");
+        Assert.Contains("sound BGM Player: Field Theme", field);
+    }
 }
