@@ -57,7 +57,7 @@ public static partial class Scenes
             _isKeyboardOpen = true, story,
         });
         Conversation(room);
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", room), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(room);
         Build.Button("Back", room, () => buttons.ChangeScene(3), -200, 350);
         Music("Story Theme");
     }

@@ -9,7 +9,7 @@ public static partial class Scenes
         Common();
         var desk = Build.Go("Desk");
         var copy = Build.Add<CopyManager>(desk);
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", desk), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(desk);
         var game = Build.Go("Game Panel", desk);
         var textPanel = Build.Go("Text Panel", game, 0, 150);
         var end = Build.Go("End Panel", desk, 0, 0, false);
@@ -17,7 +17,7 @@ public static partial class Scenes
         Build.Set(copy, new
         {
             numberOfCharacters = 60,
-            Medals = new[] { Build.Sprite("bronze medal"), Build.Sprite("silver medal"), Build.Sprite("gold medal") },
+            Medals = Medals(),
             Medal = Build.Picture("Medal", end, null, 0, 40),
             typedWordColor = new Color(1, 0.8f, 0), untypedWordColor = Color.white,
             pendingDeleteColor = new Color32(128, 128, 128, 255),

@@ -64,7 +64,7 @@ public static partial class Scenes
         Build.Button("Save OK", customiser.savePanel, () => customiser.savePanel.SetActive(false), 0, -50);
         Build.Button("Save", room, customiser.SavePreferences, -100, -350);
         Build.Button("Load", room, customiser.LoadPreferences, 0, -350);
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", room), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(room);
         Build.Button("Back", room, buttons.BackButton, -200, 350);
         Music("Menu Theme");
     }
@@ -95,7 +95,7 @@ public static partial class Scenes
             locationNames = new[] { "Fishing", "Harvesting", "Learning", "Copying" },
             locationDescriptions = new[] { "Catch a fish by typing letters.", "Keep the flies off the crop.", "Type your part of the story.", "Copy words against the clock." },
         });
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", map), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(map);
         Build.Button("Back", map, buttons.BackButton, -200, 350);
         Music("Menu Theme");
     }

@@ -9,7 +9,7 @@ public static partial class Scenes
         Common();
         var lake = Build.Go("Lake");
         var fishing = Build.Add<FishingEvent>(lake);
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", lake), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(lake);
         var rig = Build.Go("Fishing", lake);
         var animator = Build.Animator(rig, ("Idle", 1f, true, null), ("Cast", 1f, true, Build.Events((0.5f, "StartFishingEvent"))),
             ("Fish", 3f, false, Build.Events((2.9f, "WinFishingEvent"))));
@@ -66,7 +66,7 @@ public static partial class Scenes
             fishyParticle = Build.Go("Splash Particle", fish.gameObject),
             winPanel = win, winText = Build.Label("Win Text", win, ""), moguFace = mogu,
             medalFeedback = Build.Label("Medal Feedback", win, "", 0, -40), medalImage = Build.Picture("Medal", win, null, 0, 40),
-            medals = new[] { Build.Sprite("bronze medal"), Build.Sprite("silver medal"), Build.Sprite("gold medal") },
+            medals = Medals(),
             durabilityGameObject = durability,
             durabilityBarGradient = new Gradient { colorKeys = Build.Keys((new Color(1, 0, 0), 0f), (new Color(0, 1, 0), 1f)) },
             durabilityBarTransform = bar.transform, durabilityBarImage = bar, maxDurability = 10f,

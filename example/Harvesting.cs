@@ -10,7 +10,7 @@ public static partial class Scenes
         Common();
         var field = Build.Go("Field");
         var harvest = Build.Add<HarvestManager>(field);
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", field), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(field);
         var main = Build.Go("Main", field);
         var moguHolder = Build.Go("Mogu Holder", main, -150, -150);
         var mogu = Build.Picture("Mogu", moguHolder, "body");
@@ -42,7 +42,7 @@ public static partial class Scenes
         Build.Set(harvest, new
         {
             fruitSprites = fruits.Select(Build.Sprite).ToArray(),
-            medals = new[] { Build.Sprite("bronze medal"), Build.Sprite("silver medal"), Build.Sprite("gold medal") },
+            medals = Medals(),
             fruitNames = fruits,
             beginText = Build.Label("Begin Text", Build.Button("Start", field, harvest.StartGame, 0, -250).gameObject, ""),
             harvestBagImage = Build.Picture("Harvest Bag", field, null, 150, -250),

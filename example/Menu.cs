@@ -56,7 +56,7 @@ public static partial class Scenes
 
         Feeding(menu, mogu, mouth, animator);
 
-        var medals = new[] { Build.Sprite("bronze medal"), Build.Sprite("silver medal"), Build.Sprite("gold medal") };
+        var medals = Medals();
         Build.Add<StatsShower>(Build.Go("Stats", menu, -150, 150), new
         {
             medals,
@@ -65,7 +65,7 @@ public static partial class Scenes
             WPMMedalShower = Build.Picture("WPM Medal", menu), WPMHighscoreText = Build.Label("WPM Score", menu, "--"),
         });
 
-        var buttons = Build.Add<ButtonScript>(Build.Go("Buttons", menu), new { buttonPress = Build.Clip("Button Press") });
+        var buttons = Buttons(menu);
         Build.Button("Customise", menu, () => { buttons.ChangeScene(2); buttons.butonPressSound(); }, -100, -350);
         Build.Button("Map", menu, () => { buttons.ChangeScene(3); buttons.butonPressSound(); }, 100, -350);
         BackPanel(buttons);

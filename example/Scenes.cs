@@ -111,6 +111,10 @@ public static partial class Scenes
     static List<NamedSprite> Named(params string[] names) =>
         names.Select(n => new NamedSprite { spriteName = n, sprite = Build.Sprite(n) }).ToList();
 
+    static ButtonScript Buttons(GameObject scene) => Build.Add<ButtonScript>(Build.Go("Buttons", scene), new { buttonPress = Build.Clip("Button Press") });
+
+    static Sprite[] Medals() => new[] { Build.Sprite("bronze medal"), Build.Sprite("silver medal"), Build.Sprite("gold medal") };
+
     static void Music(string clip) => Build.Add<bgmManager>(Build.Go("Music"), new { bgmClip = Build.Clip(clip, 60) });
 
     static void Splash()

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.toDestroy.Add(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
@@ -133,7 +132,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public bool CompareTag(string t) => gameObject.CompareTag(t);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -196,7 +194,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -240,8 +238,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform

@@ -18,7 +18,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -31,12 +30,10 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object other) => other is Vector3 v && this == v;
         public override int GetHashCode() => (x, y, z).GetHashCode();
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
@@ -78,7 +75,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random generator = new System.Random();
-        public static void InitState(int seed) => generator = new System.Random(seed);
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
         public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }
@@ -148,7 +144,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Escape = 27, Space = 32,
+        Escape = 27, Space = 32,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         LeftShift = 304
     }

@@ -114,11 +114,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData { }
 
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-        public GameObject pointerPress;
-    }
+    public class PointerEventData : BaseEventData { }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -139,7 +135,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name => buildIndex.ToString();
     }
 
     public static class SceneManager
