@@ -5,7 +5,13 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        var game = new Game(args.Length > 0 ? int.Parse(args[0]) : 0);
+        int scene = args.Length > 0 ? int.Parse(args[0]) : 0;
+        if (!Scenes.BuildList.ContainsKey(scene))
+        {
+            Console.WriteLine("no scene " + scene + "; the scenes are " + string.Join(", ", Scenes.BuildList.Keys));
+            return;
+        }
+        var game = new Game(scene);
         Print(game.Changes());
         for (string line; !game.Quit && (line = Console.ReadLine()) != null;)
         {

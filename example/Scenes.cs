@@ -11,18 +11,23 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
+    public static readonly Dictionary<int, System.Action> BuildList = new Dictionary<int, System.Action>
+    {
+        [0] = Splash,
+        [1] = Menu,
+        [2] = Customisation,
+        [3] = Map,
+        [4] = Fishing,
+        [5] = Harvesting,
+        [6] = Learning,
+        [8] = Copying,
+        [10] = Intro,
+        [11] = Chat,
+    };
+
     public static void Register()
     {
-        Engine.AddScene(0, Splash);
-        Engine.AddScene(1, Menu);
-        Engine.AddScene(2, Customisation);
-        Engine.AddScene(3, Map);
-        Engine.AddScene(4, Fishing);
-        Engine.AddScene(5, Harvesting);
-        Engine.AddScene(6, Learning);
-        Engine.AddScene(8, Copying);
-        Engine.AddScene(10, Intro);
-        Engine.AddScene(11, Chat);
+        foreach (var scene in BuildList) Engine.AddScene(scene.Key, scene.Value);
     }
 
     static void Common()
