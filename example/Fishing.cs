@@ -44,7 +44,7 @@ public static partial class Scenes
         var bar = Build.Picture("Durability Bar", durability);
         var win = Build.Go("Win Panel", lake);
         var lose = Build.Go("Lose Panel", lake);
-        var hunger = Build.Go("Hunger Panel", lake);
+        var hunger = Build.Go("Hunger Panel", lake, 0, 0, false);
         Build.Label("Hunger Message", hunger, "Mogu is too hungry to fish!");
         Build.Label("Lose Message", lose, "The fish got away...");
         foreach (var panel in new[] { win, lose, hunger }) Build.Button(panel.name.Replace("Panel", "Leave"), panel, buttons.BackButton, 0, -100);

@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,43 +11,43 @@ public class CopyingTests
         Regex.Match(game.Find("Display Text").GetComponent<Text>().text, "^<color=#808080FF>([^<]*)</color><color=#FFCC00FF>([^<]*)</color><color=#FFFFFFFF>([^<]*)</color>");
 
     [Fact]
-    public void CopyingWordsAgainstTheClockGivesTheWordsPerMinute()
+    public void CopyingWordsForAMinuteGivesTheWordsPerMinuteAndItsMedal()
     {
         var game = Play.Scene(8);
-        var started = game.Run("tap Start");
+        var started = game.Do("tap Start");
+        float start = Time.time;
         Assert.Contains("sound BGM Player: Typing Theme", started);
         Assert.Contains("anim Mogu: Copy", started);
 
         string word = Display(game).Groups[3].Value;
-        game.Run("type " + word[0]);
-        Assert.Equal(word[0].ToString(), Display(game).Groups[2].Value);
-        string wrong = word[1] == 'q' ? "z" : "q";
-        Assert.Contains("sound Sound Clips Player: Mistake", game.Run("type " + wrong));
+        Assert.Contains("sound Sound Clips Player: Mistake", game.Do("type " + (word[0] == 'q' ? "z" : "q")));
         string before = game.Find("Display Text").GetComponent<Text>().text;
-        game.Run("type  ");
+        game.Do("type  ");
         Assert.Equal(before, game.Find("Display Text").GetComponent<Text>().text);
-        Assert.True(game.Find("Time Bar").transform.localScale.x < 1);
+        game.Do("type " + word[0]);
+        Assert.Equal(word[0].ToString(), Display(game).Groups[2].Value);
 
         int correct = 1;
         bool cleared = false;
-        game.Run("type " + word.Substring(1) + " ");
+        game.Do("type " + word.Substring(1) + " ");
         correct += word.Length - 1;
-        var ended = game.Changes();
-        while (!game.Find("End Panel").activeSelf)
+        for (int i = 0; i < 100 && correct < 150; i++)
         {
             var current = Display(game);
             cleared |= correct > word.Length && current.Groups[1].Value == "";
-            ended = game.Run("type " + current.Groups[3].Value + " ");
+            game.Do("type " + current.Groups[3].Value + " ");
             correct += current.Groups[3].Value.Length;
         }
-
         Assert.True(cleared);
-        int wpm = PlayerPrefs.GetInt("WPM");
-        Assert.InRange(wpm, (correct - 12) / 5, correct / 5);
-        Assert.Equal("Your WPM is: \n" + wpm, game.Find("Result Text").GetComponent<Text>().text);
-        int medal = HighScoresManager.Instance.WPMMedalObtained(wpm);
-        Assert.Equal(HighScoresManager.Instance.GetWPMMedalFeedbackText(medal), game.Find("Medal Feedback").GetComponent<Text>().text);
-        Assert.Equal(medal >= 0, game.Find("Medal").GetComponent<Image>().enabled);
+        Assert.True(game.Find("Time Bar").transform.localScale.x < 1);
+
+        game.Do("wait " + (59.5f - (Time.time - start)).ToString(CultureInfo.InvariantCulture));
+        Assert.False(game.Find("End Panel").activeSelf);
+        var ended = game.Do("wait 1");
+        Assert.True(ended.Shows("End Panel"));
         Assert.Contains("sound BGM Player: Menu Theme", ended);
+        Assert.Equal("Your WPM is: \n" + correct / 5, game.Find("Result Text").GetComponent<Text>().text);
+        Assert.Equal("bronze medal", game.Find("Medal").GetComponent<Image>().sprite.name);
+        Assert.Equal("Get 50 WPM to earn a silver medal!", game.Find("Medal Feedback").GetComponent<Text>().text);
     }
 }

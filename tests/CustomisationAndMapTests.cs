@@ -12,13 +12,13 @@ public class CustomisationAndMapTests
     {
         var game = Play.Scene(2);
 
-        Assert.DoesNotContain("Previous Panel", game.Run("show"));
+        Assert.DoesNotContain("Previous Panel", game.Do("show"));
         var body = game.Do("set Body Size 1", "tap Previous Body Color");
         Assert.Contains("text Body Color Name: Mint", body);
         Assert.Equal(326.63f, ((RectTransform)game.Find("Body").transform).sizeDelta.x, 2);
         Assert.Equal(new Color32(180, 255, 210, 255).ToString(), Colour(game, "Body"));
 
-        Assert.Contains("text Panel Name: Face", game.Run("tap Next Panel"));
+        Assert.Contains("text Panel Name: Face", game.Do("tap Next Panel"));
         Assert.Contains("text Face Color Name: Peach", game.Do("set Face Size 0.15", "set Face Height 1", "tap Next Face Color"));
         Assert.Equal(Vector3.one, game.Find("Face").transform.localScale);
         Assert.Equal(30f, game.Find("Face").transform.localPosition.y);
@@ -29,7 +29,7 @@ public class CustomisationAndMapTests
         Assert.Contains("image Eyes: happy eyes", parts);
         Assert.Contains("image Mouth: open mouth", parts);
 
-        Assert.True(game.Run("tap Save").Shows("Save Panel"));
+        Assert.True(game.Do("tap Save").Shows("Save Panel"));
         game.Do("tap Next Eyes Type", "tap Load");
         Assert.Equal("happy eyes", Sprite(game, "Eyes"));
 
@@ -45,8 +45,8 @@ public class CustomisationAndMapTests
     {
         var game = Play.Scene(3);
 
-        Assert.DoesNotContain("Previous Place", game.Run("show"));
-        var next = game.Run("tap Next Place");
+        Assert.DoesNotContain("Previous Place", game.Do("show"));
+        var next = game.Do("tap Next Place");
         Assert.Contains("text Place Name: Harvesting", next);
         Assert.Contains("text Place Description: Keep the flies off the crop.", next);
         Assert.True(game.Do("tap Next Place", "tap Next Place").Hides("Next Place"));
@@ -61,7 +61,7 @@ public class CustomisationAndMapTests
     {
         var game = Play.Scene(3, () => PlayerPrefs.SetInt("hungerValue", 10));
 
-        var refused = game.Run("tap Explore Fishing Spot");
+        var refused = game.Do("tap Explore Fishing Spot");
         Assert.True(refused.Shows("Hunger Panel"));
         Assert.False(refused.Shows("Loading Panel"));
         game.Do("tap Hunger OK", "tap Next Place");

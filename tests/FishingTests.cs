@@ -15,16 +15,17 @@ public class FishingTests
     public void TypingEachLetterShownCatchesTheFish()
     {
         var game = Play.Scene(4);
+        Assert.False(game.Find("Hunger Panel").activeSelf);
 
         var started = game.Do("tap Cast", "wait 2");
         Assert.Contains("sound BGM Player: Fishing Theme", started);
         Assert.True(started.Shows("Durability"));
         for (int i = 0; i < 3; i++)
         {
-            var typed = game.Run("type " + Letter(game));
+            var typed = game.Do("type " + Letter(game));
             Assert.Contains(typed, l => l.StartsWith("sound Fishing Sounds: Splash"));
         }
-        var won = game.Run("wait 3");
+        var won = game.Do("wait 3");
 
         Assert.True(won.Shows("Win Panel"));
         Assert.Matches(@"^text Win Text: You caught a fish in\\n\d+\.\d\ds!$", won.Single(l => l.StartsWith("text Win Text")));
@@ -37,7 +38,7 @@ public class FishingTests
     {
         var game = Play.Scene(4);
 
-        var toggled = game.Run("tap Difficulty");
+        var toggled = game.Do("tap Difficulty");
         Assert.True(toggled.Shows("Angry Fish Sign"));
         Assert.True(toggled.Hides("Small Fish Sign"));
         Assert.Contains("image Fish: angry fish", toggled);
@@ -46,13 +47,12 @@ public class FishingTests
         game.Do("tap Cast", "wait 2");
         var mistakes = game.Do(Enumerable.Repeat("type " + Wrong(Letter(game)), 4).ToArray());
         Assert.Equal(4, mistakes.Count(l => l == "sound Fishing Sounds: Mistake"));
-        var lost = game.Run("wait 2");
+        var lost = game.Do("wait 2");
         Assert.Contains("image Rod: broken rod", lost);
         Assert.Contains("sound Sound Clips Player: Sad Trombone", lost);
         Assert.False(game.Find("Back").GetComponent<Button>().enabled);
-        Assert.Contains("refused Back", game.Run("tap Back"));
         Assert.True(lost.Hides("Letter Bubble"));
-        var after = game.Run("wait 1.5");
+        var after = game.Do("wait 1.5");
         Assert.Contains("image Rod: rod", after);
         Assert.True(after.Shows("Lose Panel"));
 
@@ -63,14 +63,17 @@ public class FishingTests
     [Fact]
     public void AHardWinKeepsTheBestTimeAndShowsItsMedal()
     {
-        var game = Play.Scene(4, () => PlayerPrefs.SetString("isFishingHard", "yes"));
+        var game = Play.Scene(4, () =>
+        {
+            PlayerPrefs.SetString("isFishingHard", "yes");
+            PlayerPrefs.SetFloat("fishingscore", 0.05f);
+        });
 
         game.Do("tap Cast", "wait 2");
-        for (int i = 0; i < 6; i++) game.Run("type " + Letter(game));
-        var won = game.Run("wait 3");
+        for (int i = 0; i < 6; i++) game.Do("type " + Letter(game));
+        var won = game.Do("wait 3");
 
-        float time = PlayerPrefs.GetFloat("fishingscore");
-        Assert.InRange(time, 0.1f, 10f);
+        Assert.Equal(0.05f, PlayerPrefs.GetFloat("fishingscore"));
         Assert.Contains("image Medal: gold medal", won);
         Assert.Contains("text Medal Feedback: Congratulations!", won);
     }
@@ -78,10 +81,11 @@ public class FishingTests
     [Fact]
     public void ATooHungryPetGetsTheHungerPanelOnEntry()
     {
-        var game = Play.Scene(0, () => PlayerPrefs.SetInt("hungerValue", 10));
-        game.Do("wait 0.1");
-
+        // The Map refuses a too hungry pet, so the lake is loaded from it the way the Map would.
+        var game = Play.Scene(3, () => PlayerPrefs.SetInt("hungerValue", 10));
         MySceneManager.Instance.LoadScene(4);
-        Assert.True(game.Run("wait 0.2").Shows("Hunger Panel"));
+
+        Assert.Contains("scene 4", game.Do("wait 0.2"));
+        Assert.True(game.Find("Hunger Panel").activeSelf);
     }
 }

@@ -13,22 +13,22 @@ public class HarvestingTests
     public void TypingTheFliesWordsKeepsTheCropUntilItIsHarvested()
     {
         var game = Play.Scene(5);
-        Assert.Contains("text Begin Text: Tap to begin!\\nAppie - Hard", game.Run("tap Difficulty"));
-        Assert.Contains("text Begin Text: Tap to begin!\\nAvocagu - Extreme", game.Run("tap Difficulty"));
+        Assert.Contains("text Begin Text: Tap to begin!\\nAppie - Hard", game.Do("tap Difficulty"));
+        Assert.Contains("text Begin Text: Tap to begin!\\nAvocagu - Extreme", game.Do("tap Difficulty"));
         Assert.Equal(2, PlayerPrefs.GetInt("harvestDifficulty"));
-        Assert.Contains("image Harvest Bag: Babana", game.Run("tap Difficulty"));
+        Assert.Contains("image Harvest Bag: Babana", game.Do("tap Difficulty"));
 
-        var seen = game.Run("tap Start");
+        var seen = game.Do("tap Start");
         string[] words = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "shortEnglishWords.txt")).Split('\n');
         int squashed = 0;
         for (int i = 0; i < 32 && !game.Find("Win Panel").activeSelf; i++)
         {
-            seen.AddRange(game.Run("wait 0.5"));
+            seen.AddRange(game.Do("wait 0.5"));
             var fly = HarvestManager.Instance.spawnedEnemies.FirstOrDefault(f => f.isActiveAndEnabled && f.canvasgroup.alpha == 1);
             if (fly == null) continue;
             Assert.Contains(Untyped(fly), words);
             Assert.InRange(fly.transform.position.x, -150, 150);
-            var typed = game.Run("type " + Untyped(fly));
+            var typed = game.Do("type " + Untyped(fly));
             Assert.Contains("sound Sound Clips Player: Fly Squashed", typed);
             squashed++;
         }
@@ -56,11 +56,11 @@ public class HarvestingTests
             PlayerPrefs.SetInt("totalHarvest", 18);
         });
         game.Do("tap Start");
-        while (!game.Find("Win Panel").activeSelf)
+        for (int i = 0; i < 32 && !game.Find("Win Panel").activeSelf; i++)
         {
-            game.Run("wait 0.5");
+            game.Do("wait 0.5");
             foreach (var fly in HarvestManager.Instance.spawnedEnemies.Where(f => f.isActiveAndEnabled && f.canvasgroup.alpha == 1).Take(1))
-                game.Run("type " + Untyped(fly));
+                game.Do("type " + Untyped(fly));
         }
 
         Assert.Equal(99, PlayerPrefs.GetInt("BabanaAmount"));
@@ -79,7 +79,7 @@ public class HarvestingTests
         Assert.Equal("Mogu Holder", game.Find("Main").transform.GetChild(game.Find("Main").transform.childCount - 1).gameObject.name);
         Assert.Equal(new Color(1, 0, 0).ToString(), game.Find("Health Bar").GetComponent<Image>().color.ToString());
 
-        var after = game.Run("wait 2");
+        var after = game.Do("wait 2");
         Assert.True(after.Shows("Lose Panel"));
         Assert.True(HarvestManager.Instance.spawnedEnemies.Count == 0);
         Assert.False(game.Find("Win Panel").activeSelf);

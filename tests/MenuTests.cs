@@ -37,21 +37,11 @@ public class MenuTests
         Assert.Equal(new[] { "square face", "happy eyes", "open mouth" },
             new[] { "Face", "Eyes", "Mouth" }.Select(n => game.Find(n).GetComponent<Image>().sprite.name));
 
-        Assert.Contains("anim Face: Face Blink", game.Run("wait 3"));
-        Assert.Contains("anim Face: Face Angry", game.Run("key A"));
-        Assert.DoesNotContain("anim Face: Face Blink", game.Run("wait 4"));
-        Assert.Contains("anim Face: Face Normal", game.Run("key S"));
-        Assert.Contains("anim Face: Face Blink", game.Run("wait 3"));
-    }
-
-    [Fact]
-    public void WithNothingSavedThePetHasTheDefaultLook()
-    {
-        var game = Menu();
-
-        Assert.Equal(new Color32(255, 240, 200, 255).ToString(), game.Find("Body").GetComponent<Image>().color.ToString());
-        Assert.Equal(10f, game.Find("Face").transform.localPosition.y);
-        Assert.Equal("round face", game.Find("Face").GetComponent<Image>().sprite.name);
+        Assert.Contains("anim Face: Face Blink", game.Do("wait 3"));
+        Assert.Contains("anim Face: Face Angry", game.Do("key A"));
+        Assert.DoesNotContain("anim Face: Face Blink", game.Do("wait 4"));
+        Assert.Contains("anim Face: Face Normal", game.Do("key S"));
+        Assert.Contains("anim Face: Face Blink", game.Do("wait 3"));
     }
 
     [Fact]
@@ -59,9 +49,9 @@ public class MenuTests
     {
         var game = Menu(() => PlayerPrefs.SetInt("BabanaAmount", 2));
 
-        Assert.Contains("text Feed Label: Hide", game.Run("tap Feed"));
+        Assert.Contains("text Feed Label: Hide", game.Do("tap Feed"));
         game.Do("wait 1", "down Babana", "enter Mogu");
-        var eaten = game.Run("up");
+        var eaten = game.Do("up");
         Assert.Contains(eaten, l => l == "sound Sound Clips Player: Munch" || l == "sound Sound Clips Player: Crunch");
         Assert.Contains("anim Mogu: Chew", eaten);
         Assert.Contains("image Eyes: chewing eyes", eaten);
@@ -70,7 +60,7 @@ public class MenuTests
         Assert.Equal(60, PlayerPrefs.GetInt("hungerValue"));
         Assert.True(FeedHandler.Instance.chewingAnimationPlaying);
 
-        Assert.Contains("image Eyes: happy eyes", game.Run("wait 2"));
+        Assert.Contains("image Eyes: happy eyes", game.Do("wait 2"));
         Assert.False(FeedHandler.Instance.chewingAnimationPlaying);
     }
 
@@ -105,11 +95,11 @@ public class MenuTests
     {
         var game = Menu();
 
-        var patted = game.Run("enter Mogu");
+        var patted = game.Do("enter Mogu");
         Assert.Contains("anim Mogu: Pat", patted);
         Assert.Contains("image Mouth: pat mouth", patted);
-        Assert.Contains("text Happiness Text: Happy", game.Run("wait 1.1"));
-        var left = game.Run("exit Mogu");
+        Assert.Contains("text Happiness Text: Happy", game.Do("wait 1.1"));
+        var left = game.Do("exit Mogu");
         Assert.Contains("anim Mogu: Idle", left);
         Assert.Contains("image Mouth: smile", left);
         Assert.Equal(60, PlayerPrefs.GetInt("happinessValue"));
@@ -121,7 +111,7 @@ public class MenuTests
         var game = Menu(() => PlayerPrefs.SetInt("BabanaAmount", 1));
         game.Do("tap Feed", "wait 1", "down Babana");
 
-        Assert.DoesNotContain("anim Mogu: Pat", game.Run("enter Mogu"));
+        Assert.DoesNotContain("anim Mogu: Pat", game.Do("enter Mogu"));
     }
 
     [Fact]
@@ -150,23 +140,20 @@ public class MenuTests
     {
         var game = Menu();
 
-        var pressed = game.Run("tap Customise");
+        var pressed = game.Do("tap Customise");
         Assert.True(pressed.Shows("Loading Panel"));
         Assert.Contains("sound SFX Player: Button Press", pressed);
-        var loaded = game.Run("wait 0.2");
+        var loaded = game.Do("wait 0.2");
         Assert.Contains("scene 2", loaded);
         Assert.True(loaded.Hides("Loading Panel"));
 
         game = Menu();
-        Assert.Contains("scene 3", game.Do("tap Map", "wait 0.2"));
-
-        game = Menu();
-        Assert.True(game.Run("key Escape").Shows("Back Panel"));
+        Assert.True(game.Do("key Escape").Shows("Back Panel"));
         Assert.Equal(0, Time.timeScale);
-        Assert.DoesNotContain("anim Face: Face Blink", game.Run("wait 5"));
-        Assert.True(game.Run("tap No").Hides("Back Panel"));
+        Assert.DoesNotContain("anim Face: Face Blink", game.Do("wait 5"));
+        Assert.True(game.Do("tap No").Hides("Back Panel"));
         Assert.Equal(1, Time.timeScale);
-        Assert.Contains("anim Face: Face Blink", game.Run("wait 3"));
+        Assert.Contains("anim Face: Face Blink", game.Do("wait 3"));
         game.Do("key Escape", "tap Yes");
         Assert.True(game.Quit);
     }

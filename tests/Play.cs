@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Xunit;
 
 static class Play
 {
@@ -7,12 +8,19 @@ static class Play
     public static Game Scene(int index, System.Action saved = null)
     {
         var game = new Game(index, saved);
-        game.Changes();
+        Calm(game.Changes());
         return game;
     }
 
     /// <summary>Runs the commands in order and returns everything the screen showed.</summary>
-    public static List<string> Do(this Game game, params string[] commands) => commands.SelectMany(game.Run).ToList();
+    public static List<string> Do(this Game game, params string[] commands) => Calm(commands.SelectMany(game.Run).ToList());
+
+    /// <summary>Fails when a script threw, so a crash in any job fails its test.</summary>
+    static List<string> Calm(List<string> lines)
+    {
+        Assert.DoesNotContain(lines, l => l.StartsWith("exception "));
+        return lines;
+    }
 
     /// <summary>Whether the lines tell that the named object was shown (or hidden).</summary>
     public static bool Shows(this List<string> lines, string name) => lines.Any(l => l.StartsWith("shown ") && l.Substring(6).Split(", ").Contains(name));

@@ -30,10 +30,16 @@ namespace UnityEngine
         public void AddClip(string stateName, float length, bool loop, params (float time, string function)[] events) =>
             clips[stateName] = new Clip { length = length, loop = loop, events = events };
 
-        Clip Current => clips.TryGetValue(state, out Clip c) ? c : new Clip();
+        Clip Current => clips[state];
 
+        /// <summary>A state with no clip is warned of and the current state kept, as the engine does.</summary>
         public void Play(string stateName)
         {
+            if (!clips.ContainsKey(stateName))
+            {
+                Debug.Log("Warning: the animator of " + name + " has no state " + stateName);
+                return;
+            }
             state = stateName;
             seconds = 0;
             playing = true;
@@ -105,8 +111,7 @@ namespace UnityEngine
     public class LineRenderer : Component
     {
         public int numPositions;
-        public Vector3[] positions = new Vector3[0];
-        public void SetPositions(Vector3[] newPositions) => positions = (Vector3[])newPositions.Clone();
+        public void SetPositions(Vector3[] positions) { }
     }
 
     public class Canvas : Behaviour

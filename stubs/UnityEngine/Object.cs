@@ -243,6 +243,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
     }
 }
