@@ -30,7 +30,7 @@ public static partial class Scenes
             new Storyline
             {
                 theCurrentMessage = "Ready for a story?", thePlayerReply = "",
-                thePossibleReplies = new[] { "Hi, I'm ready.", "Hello!", "Hi! Let's go." }, indexToJump = new[] { 0, 0, 0 },
+                thePossibleReplies = new[] { "Hi, I'm ready.", "Hello!", "Hi! Let's go.", "...Okay." }, indexToJump = new[] { 0, 0, 0, 0 },
             },
         };
         Build.Add<StoryManager>(Build.Go("Story Manager", room), new { dialogueList = story });

@@ -88,7 +88,7 @@ public static partial class Scenes
             counters[i] = Build.Label(fruits[i] + " Count", images[i].gameObject, "0", 0, -40);
         }
         var canEat = Build.Add<CanvasGroup>(Build.Label("Can Eat", menu, "Yum?", 0, 150).gameObject, new { alpha = 0f });
-        var dragged = Build.Picture("Dragged Fruit", menu);
+        var dragged = Build.Picture("Dragged Fruit", menu, null, 0, 0, false);
         Build.Add<FruitCollisionChecker>(dragged.gameObject, new { CanEatCanvasGroup = canEat, appearLerpSpeed = 2f });
         Build.Add<Collider2D>(dragged.gameObject, new { size = new Vector2(50, 50), isTrigger = true });
         Build.Add<FeedHandler>(Build.Go("Feed Handler", menu), new

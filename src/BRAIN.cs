@@ -5,12 +5,13 @@ public class BRAIN : MonoBehaviour
     public static BRAIN Instance;
 
     /// <summary>
-    /// Keeps one instance. A duplicate destroys its GameObject but still takes over Instance, since
-    /// nothing returns after the Destroy call.
+    /// Keeps one instance. A duplicate destroys its GameObject and returns, so Instance keeps the
+    /// first one.
     /// </summary>
     private void Awake() {
         if(Instance && Instance != this) {
             Destroy(this.gameObject);
+            return;
         }
         Instance = this;
     }

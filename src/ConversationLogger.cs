@@ -22,12 +22,12 @@ public class ConversationLogger : MonoBehaviour
 	public static ConversationLogger Instance;
 
     /// <summary>
-    /// A duplicate destroys its GameObject but still takes over Instance, since nothing returns
-    /// after the Destroy call.
+    /// A duplicate destroys its GameObject and returns, so Instance keeps the first one.
     /// </summary>
     void Awake() {
         if(Instance && Instance != this) {
             Destroy(this.gameObject);
+            return;
         }
         Instance = this;
     }

@@ -40,6 +40,7 @@ public class FaceManager : MonoBehaviour
 
     private void ResumeBlinking() {
         faceAnimator.Play(normalAnimatorStateName);
+        base.StopCoroutine("Blink");
         base.StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
     }
 

@@ -20,6 +20,7 @@ public class FishingEvent : MonoBehaviour
     [SerializeField] RectTransform fishTransform;
     [SerializeField] Image fishImage;
     [SerializeField] Sprite difficultFishSprite;
+    private Sprite easyFishSprite;
     [SerializeField] GameObject[] signboardFishObjects;
 
     [Header("Sounds")]
@@ -97,12 +98,13 @@ public class FishingEvent : MonoBehaviour
 
     public void ToggleDifficulty()
     {
-        // This flips the mode rather than setting it, so the saved "yes" check in OnEnable only
-        // gives hard mode while isHard starts false.
+        // This flips the mode rather than setting it, so OnEnable only calls it while isHard is
+        // still false.
         isHard = !isHard;
         PlayerPrefs.SetString("isFishingHard", isHard ? "yes" : "no");
         fishTransform.localScale = Vector3.one * (isHard ? 2 : 1);
-        if (isHard) { fishImage.sprite = difficultFishSprite; }
+        if (isHard) { easyFishSprite = fishImage.sprite; fishImage.sprite = difficultFishSprite; }
+        else { fishImage.sprite = easyFishSprite; }
 
         signboardFishObjects[0].SetActive(!isHard);
         signboardFishObjects[1].SetActive(isHard);
@@ -120,7 +122,7 @@ public class FishingEvent : MonoBehaviour
 
     void OnEnable()
     {
-        if (PlayerPrefs.GetString("isFishingHard", "no") == "yes") ToggleDifficulty();
+        if (PlayerPrefs.GetString("isFishingHard", "no") == "yes" && !isHard) ToggleDifficulty();
 
         difficultyText.text = "Tap to cast!" + '\n' + (isHard ? "Angry Fish - Hard" : "Small Fish - Easy");
         hungerPanel.SetActive(MoguStats.Instance.IsTooHungry());

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class FruitCollisionChecker : MonoBehaviour
 {
     /// <summary>
-    /// Hides the inherited transform property so the cached component from Start is used on every
+    /// Hides the inherited transform property so the cached component from Awake is used on every
     /// frame.
     /// </summary>
     private new Transform transform;
@@ -21,7 +21,7 @@ public class FruitCollisionChecker : MonoBehaviour
     private Vector3 followPos;
     private Image myImage;
 
-    private void Start()
+    private void Awake()
     {
         // Reference other components
         transform = GetComponent<Transform>();

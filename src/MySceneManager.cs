@@ -160,9 +160,11 @@ public class MySceneManager : MonoBehaviour
         // setting this false lets us choose when we want to change the scene
         operation.allowSceneActivation = false;
 
-        // Yields a bool, which Unity treats as waiting a single frame, so the scene is marked
-        // loaded one frame after the request whatever its progress.
-        yield return operation.progress >= 0.9f;
+        // With activation held back, progress stops at 0.9 once the scene is loaded.
+        while (operation.progress < 0.9f)
+        {
+            yield return null;
+        }
 
         Debug.LogFormat("Scene {0} loaded", index);
         loadedScenes.Add(index);

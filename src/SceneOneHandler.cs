@@ -150,6 +150,7 @@ public class SceneOneHandler : MonoBehaviour {
                 ageFeedbackText.text = "How old are you?\n<color=" + colorCodeRed + ">" + actualText + "</color>";
                 inputFeedbackText.text = "<color=" + colorCodeDarkGrey + ">> ...</color>";
                 StartCoroutine("GeneralAgeResponse");
+                currentPhase = PHASE.Gender;
                 break;
             // Clears the typed answer; nothing else follows in this phase.
             case (PHASE.Question):
@@ -225,8 +226,8 @@ public class SceneOneHandler : MonoBehaviour {
     IEnumerator GeneralAgeResponse() {
         yield return new WaitForSecondsRealtime(0.1f);
         ConversationLogger.Instance.AddText(SpeechOwner.Theirs, "I see...");
-        // Needs actualText to be digits only; int.Parse throws on empty or non-numeric text.
-        ageGiven = int.Parse(actualText);
+        // Empty or non-numeric text gives 0, which gets the liar response.
+        int.TryParse(actualText, out ageGiven);
         // Cleared before the reply coroutines run so the keyboard starts empty in the next phase.
         actualText = string.Empty;
         DetermineSpecificAgeResponse(ageGiven);

@@ -20,6 +20,8 @@ public class SinWaveJump : MonoBehaviour
 
     void OnEnable()
     {
+        // Recorded once, so a hop cut short by disabling is not taken as the rest position.
+        if (initialTransforms != null) return;
         initialTransforms = new List<Vector3>();
         foreach (Transform transform in transformsToJump)
         {

@@ -124,7 +124,7 @@ public class StoryManager : MonoBehaviour
                 //Check if Letter is correct, check if End of String (e.g. single letter strings)
                 if (i == theReply.Length - 1)
                 {
-                    currentIndexOfEachPossibleReply[index] = i;
+                    currentIndexOfEachPossibleReply[index] = i + 1;
                     Debug.LogFormat("Found last letter for reply index {0}", index);
                     return theReply[i].ToString(); //Reached the end, no further action required.
                 }
@@ -140,13 +140,13 @@ public class StoryManager : MonoBehaviour
                         {
                             Debug.LogFormat("{0} is a letter! Found substring \"{1}\" matching the letter '{2}' for reply index {3}, Length: {4} (starting from 0)", theReply[j], theReply.Substring(i, j - i), checkLetter, index, j-i);
                             currentIndexOfEachPossibleReply[index] = j;
-                            return theReply.Substring(startIndex, j - i);
+                            return theReply.Substring(startIndex, j - startIndex);
                         } 
                         else
                         {
                             Debug.LogFormat("{0} is a letter! Found substring \"{1}\" matching the letter '{2}' for reply index {3}, Length: {4}", theReply[j], theReply.Substring(i, j - i), checkLetter, index, j - i);
                             currentIndexOfEachPossibleReply[index] = j;
-                            return theReply.Substring(startIndex, j - i);
+                            return theReply.Substring(startIndex, j - startIndex);
                         }
                     }
                     else if (j == theReply.Length - 1)

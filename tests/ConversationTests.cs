@@ -54,12 +54,18 @@ public class ConversationTests
         story = StoryManager.Instance;
         Assert.Equal(new[] { "H", "e", "l", "l", "o!" }, new[] { "h", "e", "l", "l", "o" }.Select(story.CheckInput));
         Assert.Null(story.CheckInput("i"));
+
+        Play.Scene(6);
+        Assert.Equal("...O", StoryManager.Instance.CheckInput("o"));
     }
 
     [Fact]
     public void TheChatAsksAgeGenderAndCameraThenTypesTheAnswer()
     {
         var game = Play.Scene(11);
+        var logger = ConversationLogger.Instance;
+        new GameObject("Second Logger").AddComponent<ConversationLogger>();
+        Assert.Same(logger, ConversationLogger.Instance);
 
         Assert.Contains("refused Key 2", game.Do("type 2"));
         game.Do("wait 1");
@@ -68,7 +74,7 @@ public class ConversationTests
         Assert.Equal("<color=#c0c0c0ff>> </color><color=#ffffffff>250</color>", game.Find("Answer Text").GetComponent<Text>().text);
         game.Do("tap Backspace");
 
-        var age = game.Do("tap Enter", "wait 3");
+        var age = game.Do("tap Enter", "wait 0.2", "tap Enter", "wait 3");
         Assert.Contains("text Age Question: How old are you?\\n<color=#ff0000ff>25</color>", age);
         Assert.Equal(new[] { "I see...", "<color=#ff0000ff>25</color> already? A grown-up!", "Grown-ups type fast.", "Anyways..", "What about your gender?" }, Said(age));
         Assert.True(age.Shows("Gender Symbols"));
@@ -100,6 +106,9 @@ public class ConversationTests
             var said = Said(Play.Scene(11).Do("wait 1", "type " + age, "tap Enter", "wait 3"));
             Assert.Equal(answer.Replace("<AGE>", "<color=#ff0000ff>" + age + "</color>"), said[said.IndexOf("I see...") + 1]);
         }
+
+        var empty = Said(Play.Scene(11).Do("wait 1", "tap Enter", "wait 3"));
+        Assert.Equal(new[] { "I see...", "<color=#ff0000ff>0</color>? I don't believe you.", "Anyways..", "What about your gender?" }, empty);
 
         var game = Play.Scene(11);
         game.Do("wait 1", "type 30", "tap Enter", "wait 3", "tap Male", "tap Male", "wait 3");

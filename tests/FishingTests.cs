@@ -43,6 +43,11 @@ public class FishingTests
         Assert.True(toggled.Hides("Small Fish Sign"));
         Assert.Contains("image Fish: angry fish", toggled);
         Assert.Equal("yes", PlayerPrefs.GetString("isFishingHard"));
+        var lake = game.Find("Lake");
+        lake.SetActive(false);
+        lake.SetActive(true);
+        Assert.Equal("yes", PlayerPrefs.GetString("isFishingHard"));
+        Assert.Equal("Tap to cast!\nAngry Fish - Hard", game.Find("Difficulty Text").GetComponent<Text>().text);
 
         game.Do("tap Cast", "wait 2");
         var mistakes = game.Do(Enumerable.Repeat("type " + Wrong(Letter(game)), 4).ToArray());

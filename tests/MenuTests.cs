@@ -42,6 +42,15 @@ public class MenuTests
         Assert.DoesNotContain("anim Face: Face Blink", game.Do("wait 4"));
         Assert.Contains("anim Face: Face Normal", game.Do("key S"));
         Assert.Contains("anim Face: Face Blink", game.Do("wait 3"));
+
+        var notes = game.Find("Notes");
+        var note = game.Find("Note 1").transform;
+        float rest = note.localPosition.y;
+        for (int i = 0; i < 90 && note.localPosition.y < rest + 5; i++) game.Do("");
+        notes.SetActive(false);
+        notes.SetActive(true);
+        float lowest = Enumerable.Range(0, 90).Min(i => { game.Do(""); return note.localPosition.y; });
+        Assert.Equal(rest, lowest);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace NiceJson {
     [Serializable]
@@ -48,7 +49,7 @@ namespace NiceJson {
             }
             else
             {
-                return this.m_value.ToString();
+                return Convert.ToString(this.m_value, CultureInfo.InvariantCulture);
             }
         }
     }
