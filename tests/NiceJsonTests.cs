@@ -1,3 +1,4 @@
+using System.Globalization;
 using NiceJson;
 using Xunit;
 
@@ -20,9 +21,9 @@ public class NiceJsonTests
         Assert.Equal("{\"text\":\"say \\\"hi\\\"\\\\\\nthen\\tgo\",\"flag\":true,\"count\":42,\"none\":null,\"missing\":null,\"inner\":{\"ok\":false},\"empty\":{}}",
             json.ToJsonString());
 
-        var culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try { Assert.Equal("{\"half\":1.5}", new JsonObject { { "half", new JsonBasic(1.5f) } }.ToJsonString()); }
-        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }
