@@ -136,12 +136,10 @@ public class HarvestManager : MonoBehaviour
 
     public string ObtainTypableWord()
     {
-        string newOne;
-        newOne = wordsStorage[UnityEngine.Random.Range(0, wordsStorage.Length)];
+        string word = wordsStorage[UnityEngine.Random.Range(0, wordsStorage.Length)];
         // Strips all whitespace, including a trailing '\r' left when CRLF text is split on '\n'.
         // For example, " ab c\r" becomes "abc".
-        string noVowel = Regex.Replace(newOne, @"\s+", string.Empty);
-        return noVowel;
+        return Regex.Replace(word, @"\s+", string.Empty);
     }
 
     public void ToggleDifficulty()
