@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class EditorTestScript : MonoBehaviour
 {
-    private int A = 97;
-    private int Z = 122;
+    private int A = (int)KeyCode.A;
+    private int Z = (int)KeyCode.Z;
     // Start is called before the first frame update
     void Start()
     {

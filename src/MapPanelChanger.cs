@@ -22,9 +22,9 @@ public class MapPanelChanger : MonoBehaviour
 
     public void ExploreScene(int sceneNumber)
     {
-        // Scene 5 always loads. Any other scene shows the hunger panel instead when the pet is too
-        // hungry.
-        if(sceneNumber != 5 && MoguStats.Instance.IsTooHungry())
+        // The harvest field always loads. Any other scene shows the hunger panel instead when the
+        // pet is too hungry.
+        if(sceneNumber != (int)MySceneManager.Scenes.Harvesting && MoguStats.Instance.IsTooHungry())
         {
             hungerPanel.SetActive(true);
         }

@@ -69,7 +69,7 @@ public class SplashTrackable : MonoBehaviour, ITrackableWord
 
     public void LoadMenuScene()
     {
-        MySceneManager.Instance.LoadScene(1);
+        MySceneManager.Instance.LoadScene((int)MySceneManager.Scenes.Menu);
     }
 
     public void OnWrongLetter()
