@@ -133,7 +133,7 @@ public class CopyManager : MonoBehaviour, ITrackableWord
         topLineWordsCount = Mathf.Max(1, hiddenText.text.Substring(0, hiddenText.cachedTextGenerator.lines[1].startCharIdx).Split(' ').Length -1);
         Initiate();
         // Runs on scaled time, so a BackPanel that sets timeScale to 0 pauses the countdown.
-        base.StartCoroutine(StartTimer());
+        StartCoroutine(StartTimer());
 
         bgmPlayer.Instance.TryToPlay(startedMusic);
     }

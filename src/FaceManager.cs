@@ -19,7 +19,7 @@ public class FaceManager : MonoBehaviour
 
     private void Start() {
         // The string overload is needed so StopCoroutine("Blink") can find and stop it.
-        base.StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
+        StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
     }
 
     private void Update() {
@@ -34,14 +34,14 @@ public class FaceManager : MonoBehaviour
 
     private void GetAngry() {
         // Stops every Blink coroutine started by name on this component.
-        base.StopCoroutine("Blink");
+        StopCoroutine("Blink");
         faceAnimator.Play(angryAnimatorStateName);
     }
 
     private void ResumeBlinking() {
         faceAnimator.Play(normalAnimatorStateName);
-        base.StopCoroutine("Blink");
-        base.StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
+        StopCoroutine("Blink");
+        StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
     }
 
     private IEnumerator Blink(float countdownToNextBlink) {
@@ -52,7 +52,7 @@ public class FaceManager : MonoBehaviour
 
         // Each blink starts the next one with a fresh random delay, so blinking repeats until
         // stopped.
-        base.StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
+        StartCoroutine("Blink", Random.Range(minRandomTimeBlink, maxRandomTimeBlink));
 	}
 	
 }

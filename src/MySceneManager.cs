@@ -213,7 +213,7 @@ public class MySceneManager : MonoBehaviour
                 Application.Quit();
                 break;
             case Scenes.Fishing:    // Back to map
-                LoadScene((int)MySceneManager.Scenes.Map);
+                LoadScene((int)Scenes.Map);
                 break;
         }
     }
